@@ -1,0 +1,9 @@
+namespace Dalrazo.Rf.Lov
+{
+    public enum AlineacionColumna
+    {
+        Izquierda,
+        Centrado,
+        Derecha
+    }
+}
