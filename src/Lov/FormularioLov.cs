@@ -71,7 +71,7 @@ namespace Dalrazo.Rf.Lov {
         }
 
         private static DataGridViewCell CrearCelda(Object i, IColumnaLov columna) {
-            var celda = new DataGridViewTextBoxCell();
+            var celda = columna.Configuracion.Tipo == TipoColumna.CheckBox ? (DataGridViewCell)new DataGridViewCheckBoxCell() : new DataGridViewTextBoxCell();
             celda.Value = columna.ObtenerValor(i);
             return celda;
         }
@@ -194,11 +194,13 @@ namespace Dalrazo.Rf.Lov {
         }
 
         private void textoBuscar_KeyDown(Object sender, KeyEventArgs e) {
-            // Return first runs the search at once instead of waiting for the timer. It confirms
-            // only if a row is still selected after the grid is refilled.
+            // Return first runs a search still pending from typing at once instead of waiting for
+            // the timer; otherwise the row chosen with the arrow keys stands. It confirms only if a
+            // row is still selected after that.
             if (e.KeyCode == Keys.Return && tabla.SelectedRows.Count > 0) {
                 var texto = textoBuscar.Text;
-                Buscar(texto);
+                if (timer1.Enabled)
+                    Buscar(texto);
                 tabla.Focus();
 
                 if (tabla.SelectedRows.Count > 0)
@@ -399,6 +401,7 @@ namespace Dalrazo.Rf.Lov {
             botonBuscar.Size = new System.Drawing.Size(50, 23);
             botonBuscar.TabIndex = 1;
             botonBuscar.Text = "Buscar";
+            botonBuscar.Click += new EventHandler(botonBuscar_Click);
             // 
             // tabla
             // 
@@ -432,6 +435,8 @@ namespace Dalrazo.Rf.Lov {
             tabla.TabIndex = 2;
             tabla.CellDoubleClick += new DataGridViewCellEventHandler(tabla_CellDoubleClick);
             tabla.KeyDown += new KeyEventHandler(tabla_KeyDown);
+            tabla.CellFormatting += new DataGridViewCellFormattingEventHandler(tabla_CellFormatting);
+            tabla.RowPostPaint += new DataGridViewRowPostPaintEventHandler(tabla_RowPostPaint);
             // 
             // botonAceptar
             // 

@@ -30,11 +30,15 @@ namespace Dalrazo.Rf.Lov
                     if (*pp == '%')
                     {
                         pp++;
+                        // A run of '%' matches as one.
+                        while (*pp == '%')
+                            pp++;
                         //% al final
                         if (*pp == '\0')
                             return true;
                         //Busco la ocurrencia de pp en ps
-                        while (*ps != '\0' && !FuncionOracleLike.Iguales(*pp, *ps))
+                        // A '_' finds it at any character.
+                        while (*ps != '\0' && *pp != '_' && !FuncionOracleLike.Iguales(*pp, *ps))
                             ps++;
                         //si no la encuentro, fallo el like
                         if (*ps == '\0')
