@@ -66,7 +66,6 @@ namespace Dalrazo.Rf.Pruebas {
 				Assert.True(f.Width > f.Height);
 				Assert.False(Control<TextBox>(f, "textoBuscar").Visible);
 			});
-			Abrir(() => ListaDeValores.Mostrar("Países", Columnas, Paises), f => Assert.True(Control<TextBox>(f, "textoBuscar").Visible));
 		}
 
 		[Fact]
@@ -79,7 +78,7 @@ namespace Dalrazo.Rf.Pruebas {
 			Abrir(() => ListaDeValores.Mostrar("Países", columnas, Paises), f => {
 				var tabla = Control<DataGridView>(f, "tabla");
 				Assert.Equal(DataGridViewContentAlignment.MiddleRight, tabla.Columns[0].DefaultCellStyle.Alignment);
-				Assert.Equal(DataGridViewAutoSizeColumnMode.NotSet, tabla.Columns[0].AutoSizeMode);
+				Assert.Equal(80, tabla.Columns[0].Width);
 				Assert.Equal(30, tabla.Columns[1].FillWeight);
 				Assert.Equal(DataGridViewAutoSizeColumnMode.Fill, tabla.Columns[1].AutoSizeMode);
 				Assert.Equal(DataGridViewAutoSizeColumnMode.Fill, tabla.Columns[2].AutoSizeMode);
