@@ -55,8 +55,8 @@ namespace Dalrazo.Rf {
 			DefinicionColumna = definicionColumna;
 		}
 
-		internal override void Aceptar(GeneradorLov<T> v_visitante) {
-			v_visitante.Visitar(this);
+		internal override void Aceptar(GeneradorLov<T> visitante) {
+			visitante.Visitar(this);
 		}
 
 	}

@@ -24,9 +24,9 @@ namespace Dalrazo.Rf {
 		/// The lambda receives a fresh DefinicionColumna and must return the one to keep, usually
 		/// the same instance after chained setters.
 		/// </summary>
-		public static ListaDeValores<T> Columna<T>(this ListaDeValores<T> p_listaDeValores, Func<DefinicionColumna<T>, DefinicionColumna<T>> x) where T : class {
+		public static ListaDeValores<T> Columna<T>(this ListaDeValores<T> p_listaDeValores, Func<DefinicionColumna<T>, DefinicionColumna<T>> p_definirColumna) where T : class {
 			var definicionColumna = new DefinicionColumna<T>();
-			definicionColumna = x(definicionColumna);
+			definicionColumna = p_definirColumna(definicionColumna);
 			return new LovColumna<T>(p_listaDeValores, definicionColumna);
 		}
 
@@ -62,8 +62,8 @@ namespace Dalrazo.Rf {
 			var columnas = generadorLov.DefinicionesColumna.Select(columna => new ColumnaLov<T>(columna.titulo, columna.selector, columna.configuracion)).ToArray();
 			// Copied into a new ConfiguracionLov so the dialog does not receive the builder's
 			// instance.
-			var configuración = new ConfiguracionLov { Ancho = generadorLov.Configuracion.Ancho, Alto = generadorLov.Configuracion.Alto, CampoBusqueda = generadorLov.Configuracion.CampoBusqueda };
-			var modelo = (T)FormularioLov.Abrir(p_conexion, titulo, columnas, valores, configuración);
+			var configuracion = new ConfiguracionLov { Ancho = generadorLov.Configuracion.Ancho, Alto = generadorLov.Configuracion.Alto, CampoBusqueda = generadorLov.Configuracion.CampoBusqueda };
+			var modelo = (T)FormularioLov.Abrir(p_conexion, titulo, columnas, valores, configuracion);
 			return modelo;
 		}
 

@@ -60,9 +60,9 @@ namespace Dalrazo.Rf.Lov {
             }
         }
 
-        private static FilaDataGridView CrearFila(Object i, IColumnaLov[] columnas) {
-            var fila = new FilaDataGridView(i);
-            var celdas = columnas.Select(c => CrearCelda(i, c));
+        private static FilaDataGridView CrearFila(Object valor, IColumnaLov[] columnas) {
+            var fila = new FilaDataGridView(valor);
+            var celdas = columnas.Select(c => CrearCelda(valor, c));
 
             foreach ( var celda in celdas)
                 fila.Cells.Add(celda);
@@ -70,9 +70,9 @@ namespace Dalrazo.Rf.Lov {
             return fila;
         }
 
-        private static DataGridViewCell CrearCelda(Object i, IColumnaLov columna) {
+        private static DataGridViewCell CrearCelda(Object valor, IColumnaLov columna) {
             var celda = columna.Configuracion.Tipo == TipoColumna.CheckBox ? (DataGridViewCell)new DataGridViewCheckBoxCell() : new DataGridViewTextBoxCell();
-            celda.Value = columna.ObtenerValor(i);
+            celda.Value = columna.ObtenerValor(valor);
             return celda;
         }
 
@@ -130,10 +130,10 @@ namespace Dalrazo.Rf.Lov {
             // trailing "_" is left alone, so "AB_" matches exactly three characters.
             if (!patron.EndsWith("%") && !patron.EndsWith("_")) patron += "%";
 
-            var resultado = from i in Valores where Filtrar(i, patron) select i;
+            var resultado = from valor in Valores where Filtrar(valor, patron) select valor;
             // ToArray builds every row before the grid is cleared, so a failing column read leaves
             // the previous rows in place.
-            var filas = resultado.Select(i => CrearFila(i, Columnas)).ToArray();
+            var filas = resultado.Select(valor => CrearFila(valor, Columnas)).ToArray();
 
             tabla.SuspendLayout();
             tabla.Rows.Clear();
@@ -144,9 +144,9 @@ namespace Dalrazo.Rf.Lov {
         /// <summary>
         /// A value passes if any of its columns, converted to text, matches the pattern.
         /// </summary>
-        private Boolean Filtrar(Object i, String patron) {
+        private Boolean Filtrar(Object valor, String patron) {
             foreach (var columna in Columnas)
-                if (FuncionOracleLike.OracleLike(Convert.ToString(columna.ObtenerValor(i)), patron))
+                if (FuncionOracleLike.OracleLike(Convert.ToString(columna.ObtenerValor(valor)), patron))
                     return true;
 
             return false;
@@ -208,10 +208,9 @@ namespace Dalrazo.Rf.Lov {
             } else if (tabla.Rows.Count > 0) {
                 // With no selection, navigation starts from the first row.
                 var actual = tabla.SelectedRows.Count == 0 ? tabla.Rows[0] : tabla.SelectedRows[0];
-                var filasOcultasArriba = tabla.DisplayedRowCount(true);
                 // Fully visible rows only, used as the page size. With 10 visible rows at index
                 // 15, PageDown moves to min(24, last row).
-                var filasOcultasAbajo = tabla.DisplayedRowCount(false);
+                var filasVisibles = tabla.DisplayedRowCount(false);
 
                 switch (e.KeyCode) {
                     case Keys.Up:
@@ -237,8 +236,8 @@ namespace Dalrazo.Rf.Lov {
 
                             // Keeps the target as the last visible row. With first = 5 and 10
                             // visible, moving to 15 sets first to 15 - 10 + 1 = 6.
-                            if (destino.Index >= tabla.FirstDisplayedScrollingRowIndex + filasOcultasAbajo)
-                                tabla.FirstDisplayedScrollingRowIndex = destino.Index - filasOcultasAbajo + 1;
+                            if (destino.Index >= tabla.FirstDisplayedScrollingRowIndex + filasVisibles)
+                                tabla.FirstDisplayedScrollingRowIndex = destino.Index - filasVisibles + 1;
                         }
 
                         e.SuppressKeyPress = true;
@@ -248,7 +247,7 @@ namespace Dalrazo.Rf.Lov {
                         if (actual.Index > 0) {
                             actual.Selected = false;
                             // Moves one page minus one row, clamped to the first row.
-                            var destino = tabla.Rows[Math.Max(actual.Index - filasOcultasAbajo + 1, 0)];
+                            var destino = tabla.Rows[Math.Max(actual.Index - filasVisibles + 1, 0)];
                             destino.Selected = true;
                             tabla.FirstDisplayedScrollingRowIndex = destino.Index;
                         }
@@ -259,7 +258,7 @@ namespace Dalrazo.Rf.Lov {
                     case Keys.PageDown:
                         if (actual.Index < tabla.Rows.Count - 1) {
                             actual.Selected = false;
-                            var destino = tabla.Rows[Math.Min(actual.Index + filasOcultasAbajo - 1, tabla.Rows.Count - 1)];
+                            var destino = tabla.Rows[Math.Min(actual.Index + filasVisibles - 1, tabla.Rows.Count - 1)];
                             destino.Selected = true;
                             tabla.FirstDisplayedScrollingRowIndex = destino.Index;
                         }
