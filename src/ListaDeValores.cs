@@ -11,33 +11,26 @@ namespace Dalrazo.Rf {
 	public static class ListaDeValores {
 
 		public static T Mostrar<T>(string p_titulo, ColumnaLov<T>[] p_columnas, T[] p_valores) where T : class {
-			var configuracion = new ConfiguracionLov();
 			// A fresh configuration keeps the search box on and leaves size unset.
-			var modelo = Mostrar<T>(p_titulo, p_columnas, p_valores, configuracion);
-			return modelo;
+			return Mostrar<T>(p_titulo, p_columnas, p_valores, new ConfiguracionLov());
 		}
 
 		public static T Mostrar<T>(string p_titulo, ColumnaLov<T>[] p_columnas, T[] p_valores, ConfiguracionLov p_configuracion) where T : class {
 			// Null connection is passed through to FormularioLov.Abrir as is.
-			var modelo = (T)FormularioLov.Abrir(null, p_titulo, p_columnas, p_valores, p_configuracion);
-			return modelo;
+			return (T)FormularioLov.Abrir(null, p_titulo, p_columnas, p_valores, p_configuracion);
 		}
 
 		public static T Mostrar<T>(IConector p_conector, string p_titulo, ColumnaLov<T>[] p_columnas, T[] p_valores) where T : class {
-			var configuracion = new ConfiguracionLov();
-			var modelo = Mostrar<T>(p_conector, p_titulo, p_columnas, p_valores, configuracion);
-			return modelo;
+			return Mostrar<T>(p_conector, p_titulo, p_columnas, p_valores, new ConfiguracionLov());
 		}
 
 		public static T Mostrar<T>(IConector p_conector, string p_titulo, ColumnaLov<T>[] p_columnas, T[] p_valores, ConfiguracionLov p_configuracion) where T : class {
 			// Only the connector's Conexion is used; a null connector throws here.
-			var modelo = Mostrar<T>(p_conector.Conexion, p_titulo, p_columnas, p_valores, p_configuracion);
-			return modelo;
+			return Mostrar<T>(p_conector.Conexion, p_titulo, p_columnas, p_valores, p_configuracion);
 		}
 
 		public static T Mostrar<T>(IDbConnection p_conexion, string p_titulo, ColumnaLov<T>[] p_columnas, T[] p_valores, ConfiguracionLov p_configuracion) where T : class {
-			var modelo = (T)FormularioLov.Abrir(p_conexion, p_titulo, p_columnas, p_valores, p_configuracion);
-			return modelo;
+			return (T)FormularioLov.Abrir(p_conexion, p_titulo, p_columnas, p_valores, p_configuracion);
 		}
 
 	}

@@ -25,8 +25,7 @@ namespace Dalrazo.Rf {
 		/// the same instance after chained setters.
 		/// </summary>
 		public static ListaDeValores<T> Columna<T>(this ListaDeValores<T> p_listaDeValores, Func<DefinicionColumna<T>, DefinicionColumna<T>> p_definirColumna) where T : class {
-			var definicionColumna = new DefinicionColumna<T>();
-			definicionColumna = p_definirColumna(definicionColumna);
+			var definicionColumna = p_definirColumna(new DefinicionColumna<T>());
 			return new LovColumna<T>(p_listaDeValores, definicionColumna);
 		}
 
@@ -43,8 +42,7 @@ namespace Dalrazo.Rf {
 		}
 
 		public static T Mostrar<T>(this ListaDeValores<T> p_listaDeValores, IConector p_conector) where T : class {
-			var modelo = Mostrar<T>(p_listaDeValores, p_conector.Conexion);
-			return modelo;
+			return Mostrar<T>(p_listaDeValores, p_conector.Conexion);
 		}
 
 		/// <summary>
@@ -55,23 +53,19 @@ namespace Dalrazo.Rf {
 			var generadorLov = new GeneradorLov<T>();
 			p_listaDeValores.Aceptar(generadorLov);
 
-			var valores = generadorLov.Valores;
-			var titulo = generadorLov.Titulo;
 			// Column order follows call order because each visit recurses before adding its
 			// column.
 			var columnas = generadorLov.DefinicionesColumna.Select(columna => new ColumnaLov<T>(columna.titulo, columna.selector, columna.configuracion)).ToArray();
 			// Copied into a new ConfiguracionLov so the dialog does not receive the builder's
 			// instance.
 			var configuracion = new ConfiguracionLov { Ancho = generadorLov.Configuracion.Ancho, Alto = generadorLov.Configuracion.Alto, CampoBusqueda = generadorLov.Configuracion.CampoBusqueda };
-			var modelo = (T)FormularioLov.Abrir(p_conexion, titulo, columnas, valores, configuracion);
-			return modelo;
+			return (T)FormularioLov.Abrir(p_conexion, generadorLov.Titulo, columnas, generadorLov.Valores, configuracion);
 		}
 
 		public static T Mostrar<T>(this ListaDeValores<T> p_listaDeValores) where T : class {
 			// The cast picks the IDbConnection overload; a bare null would be ambiguous with the
 			// IConector one.
-			var modelo = Mostrar<T>(p_listaDeValores, null as IDbConnection);
-			return modelo;
+			return Mostrar<T>(p_listaDeValores, null as IDbConnection);
 		}
 
 	}

@@ -158,8 +158,7 @@ namespace Dalrazo.Rf.Lov {
                 return null;
             else {
                 var fila = (FilaDataGridView)tabla.SelectedRows[0];
-                var valor = fila.Valor;
-                return valor;
+                return fila.Valor;
             }
         }
 
@@ -182,8 +181,7 @@ namespace Dalrazo.Rf.Lov {
         }
 
         private void botonBuscar_Click(Object sender, EventArgs e) {
-            var texto = textoBuscar.Text;
-            Buscar(texto);
+            Buscar(textoBuscar.Text);
         }
 
         private void textoBuscar_TextChanged(Object sender, EventArgs e) {
@@ -198,9 +196,8 @@ namespace Dalrazo.Rf.Lov {
             // the timer; otherwise the row chosen with the arrow keys stands. It confirms only if a
             // row is still selected after that.
             if (e.KeyCode == Keys.Return && tabla.SelectedRows.Count > 0) {
-                var texto = textoBuscar.Text;
                 if (timer1.Enabled)
-                    Buscar(texto);
+                    Buscar(textoBuscar.Text);
                 tabla.Focus();
 
                 if (tabla.SelectedRows.Count > 0)
@@ -270,8 +267,7 @@ namespace Dalrazo.Rf.Lov {
         }
 
         private void timer1_Tick(Object sender, EventArgs e) {
-            var texto = textoBuscar.Text;
-            Buscar(texto);
+            Buscar(textoBuscar.Text);
         }
 
         private void tabla_KeyDown(Object sender, KeyEventArgs e) {
